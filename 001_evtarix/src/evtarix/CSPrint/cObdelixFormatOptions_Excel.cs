@@ -1,0 +1,177 @@
+using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.Shared;
+using System.Runtime.InteropServices;
+
+namespace evtarix.CSPrint
+{
+    /// <summary>
+    /// Spreadsheet export that keeps the report layout. Paper and page-range values are forwarded
+    /// to helper objects.
+    /// </summary>
+    [ClassInterface(ClassInterface.None)]
+    public class cObdelixFormatOptions_Excel : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_Excel, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper
+    {
+        private const string CATEGORY = "cObdelixFormatOptions_Excel";
+        /// <summary>
+        /// Holds orientation, size, content area and margins. The properties of this class only
+        /// forward to it.
+        /// </summary>
+        private readonly cObdelixMgt_Paper oOrientation;
+        /// <summary>
+        /// Holds the first and last page to export. It is applied to the format options object, not
+        /// to the document.
+        /// </summary>
+        private readonly cObdelixMgt_PagesRange oPagesRange;
+
+        internal cObdelixFormatOptions_Excel(cObdelixPrintMain aPrintMain) : base(aPrintMain)
+        {
+            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPagesRange = new cObdelixMgt_PagesRange(aPrintMain);
+        }
+
+        private enum eStep
+        {
+            Prepare
+        }
+
+        public evtarix.CommonTools.PaperOrientationEnum PaperOrientation
+        {
+            get
+            {
+                return oOrientation.PaperOrientation;
+            }
+            set
+            {
+                oOrientation.PaperOrientation = value;
+            }
+        }
+
+        public int CRPaperSize
+        {
+            get
+            {
+                return oOrientation.CRPaperSize;
+            }
+            set
+            {
+                oOrientation.CRPaperSize = value;
+            }
+        }
+
+        public int PageContentHeight
+        {
+            get
+            {
+                return oOrientation.PageContentHeight;
+            }
+            set
+            {
+                oOrientation.PageContentHeight = value;
+            }
+        }
+
+        public int PageContentWidth
+        {
+            get
+            {
+                return oOrientation.PageContentWidth;
+            }
+            set
+            {
+                oOrientation.PageContentWidth = value;
+            }
+        }
+
+        public int StartPageN
+        {
+            get
+            {
+                return oPagesRange.StartPageN;
+            }
+            set
+            {
+                oPagesRange.StartPageN = value;
+            }
+        }
+
+        public int StopPageN
+        {
+            get
+            {
+                return oPagesRange.StopPageN;
+            }
+            set
+            {
+                oPagesRange.StopPageN = value;
+            }
+        }
+
+        public int PageMarginRight
+        {
+            get
+            {
+                return oOrientation.PageMarginRight;
+            }
+            set
+            {
+                oOrientation.PageMarginRight = value;
+            }
+        }
+
+        public int PageMarginLeft
+        {
+            get
+            {
+                return oOrientation.PageMarginLeft;
+            }
+            set
+            {
+                oOrientation.PageMarginLeft = value;
+            }
+        }
+
+        public int PageMarginTop
+        {
+            get
+            {
+                return oOrientation.PageMarginTop;
+            }
+            set
+            {
+                oOrientation.PageMarginTop = value;
+            }
+        }
+
+        public int PageMarginBottom
+        {
+            get
+            {
+                return oOrientation.PageMarginBottom;
+            }
+            set
+            {
+                oOrientation.PageMarginBottom = value;
+            }
+        }
+
+        internal override void Prepare_CROptions()
+        {
+            SetInfosStepByID(CATEGORY, eStep.Prepare);
+            // A fresh options object is created on each call, so settings from an earlier export
+            // do not carry over.
+            ExcelFormatOptions foptions = ExportOptions.CreateExcelFormatOptions();
+            oOrientation.Prepare_CROptions();
+            // The page range must be written into this options object before it is attached to the
+            // document.
+            oPagesRange.Prepare_CROptions(foptions);
+            // Dates are exported as text, not as spreadsheet date values.
+            foptions.ConvertDateValuesToString = true;
+            // Column widths follow the report's object widths instead of one fixed width.
+            foptions.ExcelUseConstantColumnWidth = false;
+            ExportOptions crOptions = oCR_RepDoc.ExportOptions;
+            crOptions.ExportFormatType = ExportFormatType.Excel;
+            // Attached last, after all its fields are set.
+            crOptions.ExportFormatOptions = foptions;
+        }
+    }
+}

@@ -1,0 +1,167 @@
+using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.Shared;
+using System.Runtime.InteropServices;
+
+namespace evtarix.CSPrint
+{
+    /// <summary>
+    /// PDF export with paper and page-range settings. It shares its options type with the Word
+    /// classes.
+    /// </summary>
+    [ClassInterface(ClassInterface.None)]
+    public class cObdelixFormatOptions_PDF : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_PDF, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper
+    {
+        private const string CATEGORY = "cObdelixFormatOptions_PDF";
+        private cObdelixMgt_Paper oOrientation;
+        private cObdelixMgt_PagesRange oPagesRange;
+
+        internal cObdelixFormatOptions_PDF(cObdelixPrintMain aPrintMain) : base(aPrintMain)
+        {
+            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPagesRange = new cObdelixMgt_PagesRange(aPrintMain);
+        }
+
+        private enum eStep
+        {
+            Prepare
+        }
+
+        public evtarix.CommonTools.PaperOrientationEnum PaperOrientation
+        {
+            get
+            {
+                return oOrientation.PaperOrientation;
+            }
+            set
+            {
+                oOrientation.PaperOrientation = value;
+            }
+        }
+
+        public int CRPaperSize
+        {
+            get
+            {
+                return oOrientation.CRPaperSize;
+            }
+            set
+            {
+                oOrientation.CRPaperSize = value;
+            }
+        }
+
+        public int PageContentHeight
+        {
+            get
+            {
+                return oOrientation.PageContentHeight;
+            }
+            set
+            {
+                oOrientation.PageContentHeight = value;
+            }
+        }
+
+        public int PageContentWidth
+        {
+            get
+            {
+                return oOrientation.PageContentWidth;
+            }
+            set
+            {
+                oOrientation.PageContentWidth = value;
+            }
+        }
+
+        public int StartPageN
+        {
+            get
+            {
+                return oPagesRange.StartPageN;
+            }
+            set
+            {
+                oPagesRange.StartPageN = value;
+            }
+        }
+
+        public int StopPageN
+        {
+            get
+            {
+                return oPagesRange.StopPageN;
+            }
+            set
+            {
+                oPagesRange.StopPageN = value;
+            }
+        }
+
+        public int PageMarginRight
+        {
+            get
+            {
+                return oOrientation.PageMarginRight;
+            }
+            set
+            {
+                oOrientation.PageMarginRight = value;
+            }
+        }
+
+        public int PageMarginLeft
+        {
+            get
+            {
+                return oOrientation.PageMarginLeft;
+            }
+            set
+            {
+                oOrientation.PageMarginLeft = value;
+            }
+        }
+
+        public int PageMarginTop
+        {
+            get
+            {
+                return oOrientation.PageMarginTop;
+            }
+            set
+            {
+                oOrientation.PageMarginTop = value;
+            }
+        }
+
+        public int PageMarginBottom
+        {
+            get
+            {
+                return oOrientation.PageMarginBottom;
+            }
+            set
+            {
+                oOrientation.PageMarginBottom = value;
+            }
+        }
+
+        internal override void Prepare_CROptions()
+        {
+            SetInfosStepByID(CATEGORY, eStep.Prepare);
+            // Same options type as the Word export. Only the format type set below decides the
+            // output.
+            PdfRtfWordFormatOptions foptions = ExportOptions.CreatePdfRtfWordFormatOptions();
+            // Paper settings are applied to the document before the page range is written into the
+            // options.
+            oOrientation.Prepare_CROptions();
+            // The page range goes into the options object, so it must be set before the object is
+            // attached below.
+            oPagesRange.Prepare_CROptions(foptions);
+            ExportOptions crOptions = oCR_RepDoc.ExportOptions;
+            crOptions.ExportFormatType = ExportFormatType.PortableDocFormat;
+            // Attached after the page range is set, so the range is part of the export.
+            crOptions.ExportFormatOptions = foptions;
+        }
+    }
+}

@@ -1,0 +1,187 @@
+using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.Shared;
+using System.Runtime.InteropServices;
+
+namespace evtarix.CSPrint
+{
+    /// <summary>
+    /// Printer output. It adds copies, collation and paper source to the paper and page-range
+    /// settings.
+    /// </summary>
+    [ClassInterface(ClassInterface.None)]
+    public class cObdelixFormatOptions_Print : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_Print, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper, evtarix.CommonTools.IObdelixMgt_Source
+    {
+        private const string CATEGORY = "cObdelixFormatOptions_Print";
+        private cObdelixMgt_Paper oOrientation;
+        /// <summary>
+        /// The paper tray setting is kept apart from the paper size and orientation helper.
+        /// </summary>
+        private cObdelixMgt_Source oSource;
+        /// <summary>
+        /// Holds the start and stop pages. Prepare_CROptions below does not apply them.
+        /// </summary>
+        private cObdelixMgt_PagesRange oPagesRange;
+
+        internal cObdelixFormatOptions_Print(cObdelixPrintMain aPrintMain) : base(aPrintMain)
+        {
+            // Defaults to one collated copy. Prepare_CROptions below does not apply the copy count
+            // or collation.
+            NumberOfCopy = 1;
+            Collated = true;
+            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPagesRange = new cObdelixMgt_PagesRange(aPrintMain);
+            oSource = new cObdelixMgt_Source(aPrintMain);
+        }
+
+        private enum eStep
+        {
+            Prepare
+        }
+
+        public int NumberOfCopy { get; set; }
+
+        public bool Collated { get; set; }
+
+        public evtarix.CommonTools.PaperOrientationEnum PaperOrientation
+        {
+            get
+            {
+                return oOrientation.PaperOrientation;
+            }
+            set
+            {
+                oOrientation.PaperOrientation = value;
+            }
+        }
+
+        public int CRPaperSource
+        {
+            get
+            {
+                return oSource.CRPaperSource;
+            }
+            set
+            {
+                oSource.CRPaperSource = value;
+            }
+        }
+
+        public int CRPaperSize
+        {
+            get
+            {
+                return oOrientation.CRPaperSize;
+            }
+            set
+            {
+                oOrientation.CRPaperSize = value;
+            }
+        }
+
+        public int PageContentHeight
+        {
+            get
+            {
+                return oOrientation.PageContentHeight;
+            }
+            set
+            {
+                oOrientation.PageContentHeight = value;
+            }
+        }
+
+        public int PageContentWidth
+        {
+            get
+            {
+                return oOrientation.PageContentWidth;
+            }
+            set
+            {
+                oOrientation.PageContentWidth = value;
+            }
+        }
+
+        public int StartPageN
+        {
+            get
+            {
+                return oPagesRange.StartPageN;
+            }
+            set
+            {
+                oPagesRange.StartPageN = value;
+            }
+        }
+
+        public int StopPageN
+        {
+            get
+            {
+                return oPagesRange.StopPageN;
+            }
+            set
+            {
+                oPagesRange.StopPageN = value;
+            }
+        }
+
+        public int PageMarginRight
+        {
+            get
+            {
+                return oOrientation.PageMarginRight;
+            }
+            set
+            {
+                oOrientation.PageMarginRight = value;
+            }
+        }
+
+        public int PageMarginLeft
+        {
+            get
+            {
+                return oOrientation.PageMarginLeft;
+            }
+            set
+            {
+                oOrientation.PageMarginLeft = value;
+            }
+        }
+
+        public int PageMarginTop
+        {
+            get
+            {
+                return oOrientation.PageMarginTop;
+            }
+            set
+            {
+                oOrientation.PageMarginTop = value;
+            }
+        }
+
+        public int PageMarginBottom
+        {
+            get
+            {
+                return oOrientation.PageMarginBottom;
+            }
+            set
+            {
+                oOrientation.PageMarginBottom = value;
+            }
+        }
+
+        internal override void Prepare_CROptions()
+        {
+            SetInfosStepByID(CATEGORY, eStep.Prepare);
+            // The document's print options are read but not changed here.
+            PrintOptions foptions = oCR_RepDoc.PrintOptions;
+            // Paper size and orientation are applied before the paper source.
+            oOrientation.Prepare_CROptions();
+            oSource.Prepare_CROptions();
+        }
+    }
+}
