@@ -1,4 +1,3 @@
-using evtarix.CSPrint.Exceptions;
 using evtarix.CommonTools;
 using System;
 using System.Diagnostics;
@@ -25,7 +24,7 @@ namespace evtarix.CSPrint
             aObdelix.TraceException(aObdelix);
             aObdelix.LogException(oPrintState.oLog, aObdelix);
 
-            oPrintState.pPrintingStatus = PrintStatusEnum.Error;
+            oPrintState.pPrintingStatus = PrintStatusEnum.Failed;
             oPrintState.pObdelixException = aObdelix;
         }
 
@@ -40,7 +39,7 @@ namespace evtarix.CSPrint
 
         internal void SetInfosStep(string aMsg)
         {
-            oCommon.TraceObj.WriteRaw(MsgLevelEnum.Step, aMsg);
+            oCommon.TraceObj.WriteRaw(MsgLevelEnum.eStep, aMsg);
             oPrintState.oLog.AddStep(aMsg);
         }
 
@@ -51,7 +50,7 @@ namespace evtarix.CSPrint
 
         internal void SetInfosWarning(string aMsg)
         {
-            oCommon.TraceObj.WriteRaw(MsgLevelEnum.Warning, aMsg);
+            oCommon.TraceObj.WriteRaw(MsgLevelEnum.eWarning, aMsg);
             oPrintState.oLog.AddWarning(aMsg);
         }
 
@@ -62,7 +61,7 @@ namespace evtarix.CSPrint
 
         internal void SetInfosMsg(string aMsg)
         {
-            oCommon.TraceObj.WriteRaw(MsgLevelEnum.Informative, aMsg);
+            oCommon.TraceObj.WriteRaw(MsgLevelEnum.eInfo, aMsg);
             oPrintState.oLog.AddMsg(aMsg);
         }
 
@@ -147,8 +146,8 @@ namespace evtarix.CSPrint
                     .Get().Cast<ManagementObject>().First();
                 if (showOsVersion)
                 {
-                    oCommon.TraceObj.WriteRaw(MsgLevelEnum.Informative, String.Format("OS Version : {0} / {1}", os["Caption"], os["Version"]));
-                    oCommon.TraceObj.WriteRaw(MsgLevelEnum.Informative, String.Format("Processor : {0} Core(s)  {1}", Environment.ProcessorCount, os["OSArchitecture"]));
+                    oCommon.TraceObj.WriteRaw(MsgLevelEnum.eInfo, String.Format("OS Version : {0} / {1}", os["Caption"], os["Version"]));
+                    oCommon.TraceObj.WriteRaw(MsgLevelEnum.eInfo, String.Format("Processor : {0} Core(s)  {1}", Environment.ProcessorCount, os["OSArchitecture"]));
                 }
 
                 // Win32_OperatingSystem gives memory in kilobytes, hence the division by 1024 to
@@ -159,7 +158,7 @@ namespace evtarix.CSPrint
                 long.TryParse(os["TotalVisibleMemorySize"]?.ToString(), out totalMemory);
                 long.TryParse(os["FreePhysicalMemory"]?.ToString(), out freeMemory);
 
-                oCommon.TraceObj.WriteRaw(MsgLevelEnum.Informative, "Memory current process : "
+                oCommon.TraceObj.WriteRaw(MsgLevelEnum.eInfo, "Memory current process : "
                     + (Environment.WorkingSet <= 0 ? "Not Available" : Environment.WorkingSet / (1024 * 1024) + " MB")
                     + " / Total Memory: "
                     + (totalMemory <= 0 ? "Not Available" : String.Format("{0} MB", totalMemory / 1024))
@@ -171,7 +170,7 @@ namespace evtarix.CSPrint
             }
             catch (Exception ex)
             {
-                oCommon.TraceObj.WriteRaw(MsgLevelEnum.Informative, "Cannot get Win32_OperatingSystem information (" + ex.Message + ")");
+                oCommon.TraceObj.WriteRaw(MsgLevelEnum.eInfo, "Cannot get Win32_OperatingSystem information (" + ex.Message + ")");
             }
         }
 
@@ -181,13 +180,13 @@ namespace evtarix.CSPrint
             {
                 CPUCounters counters = GetCPUCounter();
 
-                oCommon.TraceObj.WriteRaw(MsgLevelEnum.Informative, "Current process CPU usage : " 
+                oCommon.TraceObj.WriteRaw(MsgLevelEnum.eInfo, "Current process CPU usage : " 
                     + counters.ProcessCPU.ToString(CultureInfo.InvariantCulture) + " % CPU  /  Global CPU usage : " 
                     + counters.GlobalCPU.ToString(CultureInfo.InvariantCulture) + " % CPU ");
             }
             catch (Exception ex)
             {
-                oCommon.TraceObj.WriteRaw(MsgLevelEnum.Informative, "Cannot get ProcessCounter information (" + ex.Message + ")");
+                oCommon.TraceObj.WriteRaw(MsgLevelEnum.eInfo, "Cannot get ProcessCounter information (" + ex.Message + ")");
             }
         }
 

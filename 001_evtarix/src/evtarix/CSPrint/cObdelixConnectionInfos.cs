@@ -115,15 +115,15 @@ namespace evtarix.CSPrint
 
     /// <summary>
     /// Oracle passes an empty database name because the schema is carried by the user prefix in the
-    /// table location; SQL Server and MySQL pass DataBaseName.
+    /// table location; SQL Server and PostgreSQL pass DataBaseName.
     /// </summary>
     internal void SetReportConnectionInfo(ReportDocument aReport)
     {
       string InstanceBase;
       switch (this.BaseType)
       {
-        case evtarix.CommonTools.BaseTypeEnum.SQLServer:
-        case evtarix.CommonTools.BaseTypeEnum.MySQL:
+        case evtarix.CommonTools.BaseTypeEnum.SqlServer:
+        case evtarix.CommonTools.BaseTypeEnum.PostgreSQL:
           InstanceBase = this.DataBaseName;
           break;
         case evtarix.CommonTools.BaseTypeEnum.Oracle:
@@ -136,7 +136,7 @@ namespace evtarix.CSPrint
     }
 
     /// <summary>
-    /// Dispatches on BaseType; any value other than Oracle, SQL Server or MySQL throws
+    /// Dispatches on BaseType; any value other than Oracle, SQL Server or PostgreSQL throws
     /// BaseTypeUnknown before the table is touched.
     /// </summary>
     internal void SetCRTableConnectionInfo(bool aForceCnx, Table aTable)
@@ -147,8 +147,8 @@ namespace evtarix.CSPrint
           if (this.SetCRTableConnectionInfoOracle(aForceCnx, ref this.pCnxOnlyPWDChanged, aTable))
             this.pCnxChanged = true;
           break;
-        case evtarix.CommonTools.BaseTypeEnum.SQLServer:
-        case evtarix.CommonTools.BaseTypeEnum.MySQL:
+        case evtarix.CommonTools.BaseTypeEnum.SqlServer:
+        case evtarix.CommonTools.BaseTypeEnum.PostgreSQL:
           if (this.SetCRTableConnectionInfoSQL(aForceCnx, ref this.pCnxOnlyPWDChanged, aTable))
             this.pCnxChanged = true;
           break;
@@ -276,11 +276,11 @@ namespace evtarix.CSPrint
         // Location depends on both user and database here, since both appear in the qualified
         // name.
         wLocationChanged = (wCnxInfo.UserID != this.UserID) || (wCnxInfo.DatabaseName != this.DataBaseName);
-        // SQL Server gives db.user.table, e.g. SALES.dbo.ORDERS; MySQL gives lowercased
+        // SQL Server gives db.user.table, e.g. SALES.dbo.ORDERS; PostgreSQL gives lowercased
         // user.table, e.g. dbo.orders. Any other type leaves wLocation null.
-        if (this.BaseType == evtarix.CommonTools.BaseTypeEnum.SQLServer)
+        if (this.BaseType == evtarix.CommonTools.BaseTypeEnum.SqlServer)
           wLocation = this.DataBaseName + "." + this.UserID + "." + aTable.Location;
-        else if (this.BaseType == evtarix.CommonTools.BaseTypeEnum.MySQL)
+        else if (this.BaseType == evtarix.CommonTools.BaseTypeEnum.PostgreSQL)
           wLocation = this.UserID.ToLower() + "." + aTable.Location.ToLower();
         wServerChanged = wCnxInfo.ServerName != this.DataSourceName;
         wDataBaseChanged = wCnxInfo.DatabaseName != this.DataBaseName;

@@ -107,6 +107,7 @@ namespace evtarix.CSPrint
                 aFormatOptions is cObdelixFormatOptions_ExcelWorkbookDataOnly ||
                 aFormatOptions is cObdelixFormatOptions_Excel ||
                 aFormatOptions is cObdelixFormatOptions_MSWord ||
+                aFormatOptions is cObdelixFormatOptions_MSWordDocx ||
                 aFormatOptions is cObdelixFormatOptions_CharacterSeparator ||
                 aFormatOptions is cObdelixFormatOptions_TAB)
             { verified = true; }

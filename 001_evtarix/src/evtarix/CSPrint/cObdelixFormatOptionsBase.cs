@@ -8,7 +8,7 @@ namespace evtarix.CSPrint
     /// Base for every output-format settings class. Each subclass overrides Prepare_CROptions to
     /// write its target's settings into the shared report document.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptionsBase : cObdelixPrintBase
     {
         internal string pFormatType;

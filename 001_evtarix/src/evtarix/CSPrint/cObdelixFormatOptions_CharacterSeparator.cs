@@ -7,7 +7,7 @@ namespace evtarix.CSPrint
     /// <summary>
     /// Separated-value text export. It starts as comma-separated text with double-quote delimiters.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_CharacterSeparator : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_CharacterSeparator, evtarix.CommonTools.IObdelixFormatOptionsBase
     {
         private const string CATEGORY = "cObdelixFormatOptions_CharacterSeparator";

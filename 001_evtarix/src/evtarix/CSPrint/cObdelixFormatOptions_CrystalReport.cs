@@ -8,7 +8,7 @@ namespace evtarix.CSPrint
     /// Export to the native report file format. Paper settings are forwarded to a paper helper
     /// rather than stored here.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_CrystalReport : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_CrystalReport, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_Paper
     {
         private const string CATEGORY = "cObdelixFormatOptions_CrystalReport";

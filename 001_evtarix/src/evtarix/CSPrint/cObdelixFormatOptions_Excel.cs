@@ -8,7 +8,7 @@ namespace evtarix.CSPrint
     /// Spreadsheet export that keeps the report layout. Paper and page-range values are forwarded
     /// to helper objects.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_Excel : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_Excel, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper
     {
         private const string CATEGORY = "cObdelixFormatOptions_Excel";

@@ -7,7 +7,7 @@ namespace evtarix.CSPrint
     /// <summary>
     /// Data-only spreadsheet export in the record format. It has no paper or page-range settings.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_ExcelDataOnly : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_ExcelDataOnly, evtarix.CommonTools.IObdelixFormatOptionsBase
     {
         private const string CATEGORY = "cObdelixFormatOptions_ExcelDataOnly";

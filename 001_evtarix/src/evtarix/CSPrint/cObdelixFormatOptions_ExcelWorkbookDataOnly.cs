@@ -7,7 +7,7 @@ namespace evtarix.CSPrint
     /// <summary>
     /// Data-only workbook export. It exposes paper and page-range properties for its interfaces.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_ExcelWorkbookDataOnly : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_ExcelWorkbookDataOnly, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper
     {
         private const string CATEGORY = "cObdelixFormatOptions_ExcelWorkbookDataOnly";

@@ -8,7 +8,7 @@ namespace evtarix.CSPrint
     /// HTML export. File name and folder are read from the HTML file destination when options are
     /// prepared.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_HTML : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_HTML, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange
     {
         private const string CATEGORY = "cObdelixFormatOptions_HTML";

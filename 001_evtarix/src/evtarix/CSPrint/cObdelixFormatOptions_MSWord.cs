@@ -7,7 +7,7 @@ namespace evtarix.CSPrint
     /// <summary>
     /// Word export using the shared PDF/RTF/Word options type, with paper and page-range settings.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_MSWord : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_MSWord, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper
     {
         private const string CATEGORY = "cObdelixFormatOptions_MSWord";

@@ -8,7 +8,7 @@ namespace evtarix.CSPrint
     /// Word export using the editable RTF options. It still sets the same Word format type as the
     /// MSWord class.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_MSWordDocx : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_MSWordDocx, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper
     {
         private const string CATEGORY = "cObdelixFormatOptions_MSWordDocx";

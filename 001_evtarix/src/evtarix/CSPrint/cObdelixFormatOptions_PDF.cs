@@ -8,7 +8,7 @@ namespace evtarix.CSPrint
     /// PDF export with paper and page-range settings. It shares its options type with the Word
     /// classes.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_PDF : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_PDF, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper
     {
         private const string CATEGORY = "cObdelixFormatOptions_PDF";

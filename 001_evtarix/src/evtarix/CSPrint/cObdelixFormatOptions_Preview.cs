@@ -7,7 +7,7 @@ namespace evtarix.CSPrint
     /// <summary>
     /// On-screen preview. Only paper settings are applied, and export options are left untouched.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_Preview : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_Preview, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_Paper
     {
         private const string CATEGORY = "cObdelixFormatOptions_Preview";

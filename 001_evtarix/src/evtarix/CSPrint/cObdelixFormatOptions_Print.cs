@@ -8,7 +8,7 @@ namespace evtarix.CSPrint
     /// Printer output. It adds copies, collation and paper source to the paper and page-range
     /// settings.
     /// </summary>
-    [ClassInterface(ClassInterface.None)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class cObdelixFormatOptions_Print : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_Print, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper, evtarix.CommonTools.IObdelixMgt_Source
     {
         private const string CATEGORY = "cObdelixFormatOptions_Print";

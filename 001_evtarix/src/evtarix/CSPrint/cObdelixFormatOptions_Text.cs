@@ -1,4 +1,3 @@
-using evtarix.CSPrint.Exceptions;
 using evtarix.CommonTools;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;

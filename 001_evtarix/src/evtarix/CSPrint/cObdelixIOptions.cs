@@ -4,6 +4,13 @@ namespace evtarix.CSPrint
     public delegate void PrintingEventHandler(IObdelixPrintState aPrintState);
     public delegate void SearchPreviewHandler(string aSearchString);
 
+    /// <summary>
+    /// Common type of every destination options object handed to SendReportToDestination.
+    /// </summary>
+    public interface IObdelixDestinationOptionsBase
+    {
+    }
+
 
     public interface IObdelixDestinationOptions_Printer : IObdelixDestinationOptionsBase
     {

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using evtarix.CSPrint.Exceptions;
 using evtarix.CommonTools;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;

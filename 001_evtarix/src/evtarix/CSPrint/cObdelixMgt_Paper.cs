@@ -1,4 +1,3 @@
-using evtarix.CSPrint.Exceptions;
 using evtarix.CommonTools;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
@@ -16,7 +15,7 @@ namespace evtarix.CSPrint
 
         internal cObdelixMgt_Paper(cObdelixPrintMain aPrintMain) : base(aPrintMain)
         {
-            PaperOrientation = PaperOrientationEnum.Default;
+            PaperOrientation = PaperOrientationEnum.DefaultPrinterOrientation;
             pCRPaperSize = PaperSize.DefaultPaperSize;
         }
 
@@ -125,7 +124,7 @@ namespace evtarix.CSPrint
             // already has is replaced.
             switch (PaperOrientation)
             {
-                case PaperOrientationEnum.Default:
+                case PaperOrientationEnum.DefaultPrinterOrientation:
                     oCrPrnOptions.PaperOrientation = CrystalDecisions.Shared.PaperOrientation.DefaultPaperOrientation;
                     break;
                 case PaperOrientationEnum.Landscape:

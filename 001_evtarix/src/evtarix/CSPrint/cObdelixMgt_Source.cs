@@ -1,5 +1,4 @@
 using System;
-using evtarix.CSPrint.Exceptions;
 using evtarix.CommonTools;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;

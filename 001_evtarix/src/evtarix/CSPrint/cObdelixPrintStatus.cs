@@ -35,7 +35,7 @@ namespace evtarix.CSPrint
         internal cObdelixPrintState(cObdelixPrintMain pPrintMain) : base(pPrintMain)
         {
             // Reset sets every field, so a new state starts the same as one reused between print
-            // jobs: page 0, no exception, an empty log and PrintInit.
+            // jobs: page 0, no exception, an empty log and NotStarted.
             this.Reset();
         }
 
@@ -90,7 +90,7 @@ namespace evtarix.CSPrint
             // The log is replaced rather than cleared, so an IObdelixLog a caller took from Log
             // earlier keeps the old job's entries.
             oLog = new evtarix.CommonTools.cObdelixLog();
-            pPrintingStatus = evtarix.CommonTools.PrintStatusEnum.PrintInit;
+            pPrintingStatus = evtarix.CommonTools.PrintStatusEnum.NotStarted;
         }
 
 
