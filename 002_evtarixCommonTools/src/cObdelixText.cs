@@ -214,9 +214,8 @@ namespace evtarix.CommonTools
 		{
 			string VReturn = "";
 			try	{
-				// A missing id yields null, and the append below then throws, which is how a
-				// missing text reaches the catch.
-				VReturn = GetValueFromXml(aXmlDoc, aXmlId);
+				// A missing id yields null, which throws here, so a missing text reaches the catch.
+				VReturn = GetValueFromXml(aXmlDoc, aXmlId) ?? throw new Exception(aXmlId);
 				// Continuation ids run _1 to _9; a missing piece adds nothing, so the loop stops
 				// only on an error.
 				for(int vIndex = 1; vIndex < 10 ; vIndex++)
