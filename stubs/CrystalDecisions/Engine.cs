@@ -226,7 +226,7 @@ namespace CrystalDecisions.CrystalReports.Engine
             {
                 if (range != null && range.UsePageRange && (n < range.FirstPageNumber || n > range.LastPageNumber)) continue;
                 IEnumerable<string> texts = Pages[n - 1].Select(o => GetObjectText(o.Text));
-                if (aOptions.ExportFormatOptions is CharacterSeparatedValuesFormatOptions csv)
+                if (aOptions.ExportFormatType == ExportFormatType.CharacterSeparatedValues && aOptions.ExportFormatOptions is CharacterSeparatedValuesFormatOptions csv)
                     body.Add(string.Join(csv.SeparatorText, texts.Select(s => csv.Delimiter + s + csv.Delimiter)));
                 else if (aOptions.ExportFormatType == ExportFormatType.TabSeperatedText)
                     body.Add(string.Join("\t", texts));
@@ -236,7 +236,7 @@ namespace CrystalDecisions.CrystalReports.Engine
                     body.AddRange(texts);
                 }
             }
-            int linesPerPage = (aOptions.ExportFormatOptions as TextFormatOptions)?.LinesPerPage ?? 0;
+            int linesPerPage = aOptions.ExportFormatType == ExportFormatType.Text ? (aOptions.ExportFormatOptions as TextFormatOptions)?.LinesPerPage ?? 0 : 0;
             for (int i = 0; i < body.Count; i++)
             {
                 lines.Add(body[i]);

@@ -227,7 +227,8 @@ namespace evtarix.CSPrint
             oFormatOptions = (cObdelixFormatOptionsBase)aFormatOptions;
             oPrintState.pPrintingStatus = PrintStatusEnum.InProgress;
             SetInfosStepByID(eStep.SendReport, oDestOptions.pDestType, oFormatOptions.pFormatType);
-            timerCounters?.Start();
+            // A Windows Forms timer ticks only in a message loop, which only the preview window runs.
+            if (oDestOptions is cObdelixDestinationOptions_Preview) timerCounters?.Start();
             try
             {
                 SetGlobalConnection();
