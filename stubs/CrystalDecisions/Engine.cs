@@ -82,7 +82,7 @@ namespace CrystalDecisions.CrystalReports.Engine
             aPageSettings.PrinterSettings = aPrinterSettings;
             aPageSettings.Landscape = PaperOrientation == PaperOrientation.Landscape;
             foreach (System.Drawing.Printing.PaperSize size in aPrinterSettings.PaperSizes)
-                if (size.RawKind == (int)PaperSize) aPageSettings.PaperSize = size;
+                if (PaperSize != PaperSize.DefaultPaperSize && size.RawKind == (int)PaperSize) aPageSettings.PaperSize = size;
             foreach (System.Drawing.Printing.PaperSource source in aPrinterSettings.PaperSources)
                 if (source.RawKind == (int)PaperSource) aPageSettings.PaperSource = source;
             if (PrinterDuplex != PrinterDuplex.Default) aPrinterSettings.Duplex = (Duplex)(int)PrinterDuplex;
