@@ -17,7 +17,7 @@ namespace evtarix.Tests
     /// <summary>Mail through the stand-in, the preview window under Xvfb, and printing on the cups-pdf printer "PDF".</summary>
     public class DestinationTests
     {
-        private static readonly string PdfFolder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+        private static readonly string PdfFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
 
         private static string[] Pdfs() => Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder, "*.pdf") : new string[0];
 
