@@ -52,7 +52,7 @@ namespace CrystalDecisions.CrystalReports.Engine
     public class PrintOptions
     {
         private string pPrinterName;
-        internal PageMargins Margins;
+        private PageMargins pMargins;
 
         public PaperSize PaperSize { get; set; }
         public PaperSource PaperSource { get; set; } = PaperSource.Auto;
@@ -74,18 +74,27 @@ namespace CrystalDecisions.CrystalReports.Engine
 
         internal void SetSavedPrinter(string aPrinterName) { pPrinterName = aPrinterName; }
 
-        public void ApplyPageMargins(PageMargins aMargins) { Margins = aMargins; }
+        public void ApplyPageMargins(PageMargins aMargins) { pMargins = aMargins; }
 
         public void CopyTo(PrinterSettings aPrinterSettings, PageSettings aPageSettings)
         {
             if (!string.IsNullOrEmpty(PrinterName)) aPrinterSettings.PrinterName = PrinterName;
             aPageSettings.PrinterSettings = aPrinterSettings;
             aPageSettings.Landscape = PaperOrientation == PaperOrientation.Landscape;
-            foreach (System.Drawing.Printing.PaperSize size in aPrinterSettings.PaperSizes)
-                if (PaperSize != PaperSize.DefaultPaperSize && size.RawKind == (int)PaperSize) aPageSettings.PaperSize = size;
-            foreach (System.Drawing.Printing.PaperSource source in aPrinterSettings.PaperSources)
-                if (source.RawKind == (int)PaperSource) aPageSettings.PaperSource = source;
+            SelectPaper(aPrinterSettings, aPageSettings, (int)PaperSize, (int)PaperSource);
             if (PrinterDuplex != PrinterDuplex.Default) aPrinterSettings.Duplex = (Duplex)(int)PrinterDuplex;
+            // Twips to hundredths of an inch.
+            if (!pMargins.Equals(PageMargins.Empty))
+                aPageSettings.Margins = new Margins((int)(pMargins.leftMargin / 14.4), (int)(pMargins.rightMargin / 14.4), (int)(pMargins.topMargin / 14.4), (int)(pMargins.bottomMargin / 14.4));
+        }
+
+        /// <summary>Takes the printer's paper size and source of those raw kinds; 0 (the default) keeps the printer's own.</summary>
+        internal static void SelectPaper(PrinterSettings aPrinterSettings, PageSettings aPageSettings, int aSizeRawKind, int aSourceRawKind)
+        {
+            foreach (System.Drawing.Printing.PaperSize size in aPrinterSettings.PaperSizes)
+                if (aSizeRawKind != 0 && size.RawKind == aSizeRawKind) aPageSettings.PaperSize = size;
+            foreach (System.Drawing.Printing.PaperSource source in aPrinterSettings.PaperSources)
+                if (aSourceRawKind != 0 && source.RawKind == aSourceRawKind) aPageSettings.PaperSource = source;
         }
     }
 

@@ -53,10 +53,7 @@ namespace CrystalDecisions.ReportAppServer.Controllers
             document.PrinterSettings.Collate = aOptions.Collated;
             if (Convert.ToInt32(aOptions.PrinterDuplex) != 0)
                 document.PrinterSettings.Duplex = (Duplex)Convert.ToInt32(aOptions.PrinterDuplex);
-            foreach (System.Drawing.Printing.PaperSize size in document.PrinterSettings.PaperSizes)
-                if (size.RawKind == Convert.ToInt32(aOptions.PaperSize)) document.DefaultPageSettings.PaperSize = size;
-            foreach (System.Drawing.Printing.PaperSource source in document.PrinterSettings.PaperSources)
-                if (source.RawKind == Convert.ToInt32(aOptions.PaperSource)) document.DefaultPageSettings.PaperSource = source;
+            PrintOptions.SelectPaper(document.PrinterSettings, document.DefaultPageSettings, Convert.ToInt32(aOptions.PaperSize), Convert.ToInt32(aOptions.PaperSource));
             int pageNumber = 1, horizontalPageNumber = 1;
             var layout = new PrintLayoutSettings();
             document.QueryPageSettings += (s, e) => PrintingHelper.QueryPageSettings(e, pages.GetPage(pageNumber));
