@@ -248,7 +248,9 @@ namespace evtarix.Tests
             string traced = File.ReadAllText(file);
             Assert.Contains(".NET Framework version: ", traced);
             Assert.Contains("Calling assembly: evtarix.CSPrint.dll", traced);
-            Assert.Matches("(Memory current process : .* MB|Cannot get Win32_OperatingSystem information)", traced);
+            Assert.Contains("OS Version : ", traced);
+            Assert.Matches("Memory current process : .* / Total Memory: [0-9]+ MB / Free Memory: [0-9]+ MB", traced);
+            Assert.DoesNotContain("Cannot get Win32_OperatingSystem information", traced);
             Assert.Matches("(Current process CPU usage : |Cannot get ProcessCounter information)", traced);
             Assert.Contains("Export to the file", traced);
         }
