@@ -140,6 +140,8 @@ namespace evtarix.Tests
                 Assert.Contains("QueryPageSettings: PageNum=2 Tray=1", log);
                 Assert.Contains("QueryPageSettings: PageNum=3 Tray=-1", log);
                 Assert.DoesNotContain("PageNum=1", log);
+                Assert.Equal(3, printMain.PrintState.CurrentPageNumber);
+                Assert.Contains("Page 3 of 0", printMain.PrintState.ToString());
                 string pdf = PrintedPdfInfo(before);
                 Assert.Contains("Pages:           2", pdf);
                 Assert.Contains("Total for C55", pdf);

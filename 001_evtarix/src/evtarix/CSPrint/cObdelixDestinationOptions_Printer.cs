@@ -664,6 +664,7 @@ namespace evtarix.CSPrint
             // counters must start from the values set before pd.Print. Stopping once _pageNumber
             // passes ToPage keeps the range given by StopPageN. For example, FromPage=2 and
             // ToPage=3 prints pages 2 and 3 and then stops.
+            ((cObdelixPrintState)oParentPrintMain.PrintState).pCurrentPageNumber = _pageNumber;
             PrintingHelper.PrintPage(e, page, _layoutSettings, ref _pageNumber, ref _horizontalPageNumber);
             if (_pageNumber > topage)
                 e.HasMorePages = false;
