@@ -113,14 +113,14 @@ namespace CrystalDecisions.Windows.Forms
     /// <summary>Shows the report's pages as text, with a search box that raises Search.</summary>
     public class CrystalReportViewer : UserControl
     {
-        private readonly TextBox pPages = new TextBox { Name = "pages", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
+        private readonly TextBox pPages = new TextBox { Name = "pages", Multiline = true, ReadOnly = true, HideSelection = false, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
         private readonly TextBox pSearchText = new TextBox { Name = "searchText", Dock = DockStyle.Fill };
         private readonly Button pSearchButton = new Button { Name = "searchButton", Text = "Search", Dock = DockStyle.Right };
         private object pReportSource;
 
         public CrystalReportViewer()
         {
-            var bar = new Panel { Dock = DockStyle.Top, Height = pSearchText.PreferredHeight };
+            var bar = new Panel { Dock = DockStyle.Top, Height = 26 };
             bar.Controls.Add(pSearchText);
             bar.Controls.Add(pSearchButton);
             Controls.Add(pPages);
