@@ -98,6 +98,14 @@ namespace CrystalDecisions.CrystalReports.Engine
         }
     }
 
+    public class FormatEngine
+    {
+        private readonly ReportDocument pReport;
+        internal FormatEngine(ReportDocument aReport) { pReport = aReport; }
+
+        public int GetLastPageNumber(ReportPageRequestContext aContext) => pReport.Pages.Count;
+    }
+
     public class ReportDocument : IDisposable
     {
         /// <summary>Where the mail destination leaves the mail and its attachment instead of a mail client.</summary>
@@ -123,8 +131,9 @@ namespace CrystalDecisions.CrystalReports.Engine
         public PrintOptions PrintOptions { get; private set; } = new PrintOptions();
         public ExportOptions ExportOptions { get; private set; } = new ExportOptions();
         public ReportClientDocument ReportClientDocument { get; }
+        public FormatEngine FormatEngine { get; }
 
-        public ReportDocument() { ReportClientDocument = new ReportClientDocument(this); }
+        public ReportDocument() { ReportClientDocument = new ReportClientDocument(this); FormatEngine = new FormatEngine(this); }
 
         /// <summary>Reads a report definition; a missing or unreadable file throws.</summary>
         public virtual void Load(string aFileName)

@@ -3,6 +3,8 @@
 using System.Drawing.Printing;
 using CrystalDecisions.CrystalReports.Engine;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using CrystalDecisions.Shared;
 using CrystalDecisions.Windows.Forms;
 
@@ -36,6 +38,10 @@ namespace CrystalDecisions.ReportAppServer.Controllers
         public object PrinterDuplex { get; set; }
         public bool Collated { get; set; }
         public int NumberOfCopies { get; set; } = 1;
+        internal List<(int Start, int End)> PageRanges { get; } = new List<(int, int)>();
+
+        /// <summary>Limits the print to these pages; with no range, every page prints.</summary>
+        public void AddPrinterPageRange(int aStartPageN, int aEndPageN) { PageRanges.Add((aStartPageN, aEndPageN)); }
     }
 
     public class PrintOutputController
@@ -43,10 +49,13 @@ namespace CrystalDecisions.ReportAppServer.Controllers
         private readonly ReportDocument pReport;
         internal PrintOutputController(ReportDocument aReport) { pReport = aReport; }
 
-        /// <summary>Prints every page of the report on the printer, copies and collation that the options name.</summary>
+        /// <summary>Prints the pages in the options' page ranges on the printer, copies and collation that they name.</summary>
         public void PrintReport(PrintReportOptionsClass aOptions)
         {
             var pages = new MainReportDocument(pReport);
+            var numbers = new Queue<int>(Enumerable.Range(1, pReport.Pages.Count)
+                .Where(n => aOptions.PageRanges.Count == 0 || aOptions.PageRanges.Any(r => n >= r.Start && n <= r.End)));
+            if (numbers.Count == 0) return;
             var document = new PrintDocument { DocumentName = aOptions.JobTitle, PrintController = new StandardPrintController() };
             document.PrinterSettings.PrinterName = aOptions.PrinterName;
             document.PrinterSettings.Copies = (short)aOptions.NumberOfCopies;
@@ -54,10 +63,15 @@ namespace CrystalDecisions.ReportAppServer.Controllers
             if (Convert.ToInt32(aOptions.PrinterDuplex) != 0)
                 document.PrinterSettings.Duplex = (Duplex)Convert.ToInt32(aOptions.PrinterDuplex);
             PrintOptions.SelectPaper(document.PrinterSettings, document.DefaultPageSettings, Convert.ToInt32(aOptions.PaperSize), Convert.ToInt32(aOptions.PaperSource));
-            int pageNumber = 1, horizontalPageNumber = 1;
+            int horizontalPageNumber = 1;
             var layout = new PrintLayoutSettings();
-            document.QueryPageSettings += (s, e) => PrintingHelper.QueryPageSettings(e, pages.GetPage(pageNumber));
-            document.PrintPage += (s, e) => PrintingHelper.PrintPage(e, pages.GetPage(pageNumber), layout, ref pageNumber, ref horizontalPageNumber);
+            document.QueryPageSettings += (s, e) => PrintingHelper.QueryPageSettings(e, pages.GetPage(numbers.Peek()));
+            document.PrintPage += (s, e) =>
+            {
+                int pageNumber = numbers.Dequeue();
+                PrintingHelper.PrintPage(e, pages.GetPage(pageNumber), layout, ref pageNumber, ref horizontalPageNumber);
+                e.HasMorePages = numbers.Count > 0;
+            };
             document.Print();
         }
     }

@@ -70,6 +70,8 @@ namespace CrystalDecisions.Shared
 
     public class PdfRtfWordFormatOptions : PageRangeFormatOptions { }
 
+    public class EditableRTFExportFormatOptions : PageRangeFormatOptions { }
+
     public class ExcelFormatOptions : PageRangeFormatOptions
     {
         public bool ConvertDateValuesToString { get; set; }
@@ -111,7 +113,7 @@ namespace CrystalDecisions.Shared
         public static DiskFileDestinationOptions CreateDiskFileDestinationOptions() => new DiskFileDestinationOptions();
         public static MicrosoftMailDestinationOptions CreateMicrosoftMailDestinationOptions() => new MicrosoftMailDestinationOptions();
         public static PdfRtfWordFormatOptions CreatePdfRtfWordFormatOptions() => new PdfRtfWordFormatOptions();
-        public static PdfRtfWordFormatOptions CreateEditableRTFExportFormatOptions() => new PdfRtfWordFormatOptions();
+        public static EditableRTFExportFormatOptions CreateEditableRTFExportFormatOptions() => new EditableRTFExportFormatOptions();
         public static ExcelFormatOptions CreateExcelFormatOptions() => new ExcelFormatOptions();
         public static ExcelDataOnlyFormatOptions CreateDataOnlyExcelFormatOptions() => new ExcelDataOnlyFormatOptions();
         public static HTMLFormatOptions CreateHTMLFormatOptions() => new HTMLFormatOptions();
@@ -171,6 +173,8 @@ namespace CrystalDecisions.Shared
             }
         }
     }
+
+    public class ReportPageRequestContext { }
 
     public class PrintLayoutSettings
     {

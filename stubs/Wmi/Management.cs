@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 
 namespace System.Management
 {
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly string queryString;
 
@@ -41,16 +41,22 @@ namespace System.Management
             os.properties["FreePhysicalMemory"] = ulong.Parse(memory["MemAvailable"]);
             return os;
         }
+
+        // The stand-in holds no handle of the system's: there is nothing to release.
+        public void Dispose() { }
     }
 
-    public class ManagementObjectCollection : List<ManagementObject>
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable
     {
+        public void Dispose() { }
     }
 
-    public class ManagementObject
+    public class ManagementObject : IDisposable
     {
         internal readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
         public object this[string propertyName] => properties[propertyName];
+
+        public void Dispose() { }
     }
 }

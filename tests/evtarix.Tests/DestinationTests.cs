@@ -124,15 +124,8 @@ namespace evtarix.Tests
         {
             using (cObdelixPrintMain printMain = Report.Open())
             {
-                printMain.SetReportParameterByObdelixValue("Customer", "C55");
-                IObdelixDestinationOptions_Printer printer = printMain.GetObdelixDestinationOptions_Printer();
-                printer.PrinterName = "PDF";
-                IObdelixFormatOptions_Print print = printMain.GetObdelixFormatOptions_Print();
-                print.StartPageN = 2;
-                print.StopPageN = 3;
-                print.CRPaperSize = 9;
                 string[] before = Pdfs();
-                printMain.SendReportToDestination(printer, print);
+                PrintPagesTwoToThree(printMain, "C55");
 
                 string log = printMain.PrintState.Log.ToString();
                 Assert.Contains("Printing (PrintStandardMode) scanned  document 'Orders of a customer' to PDF", log);
@@ -159,28 +152,58 @@ namespace evtarix.Tests
                 Assert.True(Assert.Throws<BaseException>(() => printMain.SendReportToDestination(printer, printMain.GetObdelixFormatOptions_Print())).IsCode("PrinterError"));
                 Assert.Equal(PrintStatusEnum.Failed, printMain.PrintState.PrintStatus);
                 Assert.True(Assert.Throws<BaseException>(() => printMain.SendReportToDestination(printer, printMain.GetObdelixFormatOptions_PDF())).IsCode("FmtDestObjInCompatible"));
+
+                // The printer settings refuse a negative margin: that error, not a later one, fails the print.
+                printer.PrinterName = "PDF";
+                IObdelixFormatOptions_Print print = printMain.GetObdelixFormatOptions_Print();
+                print.PageMarginLeft = -1;
+                Assert.IsType<ArgumentException>(Assert.Throws<BaseException>(() => printMain.SendReportToDestination(printer, print)).InnerException);
             }
         }
 
         [Fact]
         public void Printer_InFastMode_PrintsThroughTheReportEngine()
         {
-            // The mode is read once a process: the calling program runs in its own process.
+            // The mode is read once a process, or an application domain: the print runs in a domain of its own.
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(cObdelixPrintMain.SrvImpReportRegistry)) key.SetValue("FastPrintMode", "ON");
+            AppDomain domain = AppDomain.CreateDomain("FastPrintMode", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
                 string[] before = Pdfs();
-                string output = Run("mono", "evtarix.Example.exe sample.rpt printer print PDF Customer=C77");
-                Assert.StartsWith("Print completed", output);
-                Assert.Contains("Printing (PrintFastMode) scanned document 'Orders of a customer' to PDF", output);
+                domain.DoCallBack(PrintInFastMode);
+                Assert.Contains("Printing (PrintFastMode) scanned document 'Orders of a customer' to PDF", (string)domain.GetData("log"));
                 string pdf = PrintedPdfInfo(before);
-                Assert.Contains("Pages:           3", pdf);
+                Assert.Contains("Pages:           2", pdf);
                 Assert.Contains("Total for C77", pdf);
+                Assert.DoesNotContain("Orders of customer", pdf);
             }
             finally
             {
+                AppDomain.Unload(domain);
                 using (RegistryKey key = Registry.LocalMachine.CreateSubKey(cObdelixPrintMain.SrvImpReportRegistry)) key.DeleteValue("FastPrintMode");
             }
+        }
+
+        private static void PrintInFastMode()
+        {
+            using (cObdelixPrintMain printMain = Report.Open())
+            {
+                PrintPagesTwoToThree(printMain, "C77");
+                AppDomain.CurrentDomain.SetData("log", printMain.PrintState.Log.ToString());
+            }
+        }
+
+        /// <summary>Sends pages 2 to 3 of the report for a customer to the cups-pdf printer, on A4.</summary>
+        private static void PrintPagesTwoToThree(cObdelixPrintMain aPrintMain, string aCustomer)
+        {
+            aPrintMain.SetReportParameterByObdelixValue("Customer", aCustomer);
+            IObdelixDestinationOptions_Printer printer = aPrintMain.GetObdelixDestinationOptions_Printer();
+            printer.PrinterName = "PDF";
+            IObdelixFormatOptions_Print print = aPrintMain.GetObdelixFormatOptions_Print();
+            print.StartPageN = 2;
+            print.StopPageN = 3;
+            print.CRPaperSize = 9;
+            aPrintMain.SendReportToDestination(printer, print);
         }
 
         [Fact]
@@ -201,6 +224,14 @@ namespace evtarix.Tests
             Assert.Equal(258, PrinterHelper.GetPapersourceByRawKind(printer, 258, 999).RawKind);
             Assert.Equal(257, PrinterHelper.GetPapersource(printer, -257, 258).RawKind);
             Assert.Null(PrinterHelper.GetPapersource(printer, 999, 258, false));
+            // A look-up for another printer, by kind or by name, does not leave its trays to this printer.
+            string other = PrinterHelper.GetPrinterInfoFile("Other");
+            File.WriteAllText(other, "300\tOther tray\n", Encoding.GetEncoding(1252));
+            Assert.Equal(300, PrinterHelper.GetPapersource("Other", 300).RawKind);
+            Assert.Equal("Lower tray", PrinterHelper.GetPapersource(printer, 258).SourceName);
+            Assert.Equal(300, PrinterHelper.GetPapersource("Other", "other tray").RawKind);
+            Assert.Equal(258, PrinterHelper.GetPapersource(printer, "Lower tray").RawKind);
+            File.Delete(other);
             File.Delete(file);
         }
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using evtarix.CommonTools;
 using evtarix.CSPrint;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace evtarix.Tests
@@ -40,6 +41,7 @@ namespace evtarix.Tests
                 Assert.Equal(new[] { "Customer", "MinAmount", "__x3opt__" }, fields.Select(f => f.Name));
                 Assert.Equal("{\r\n  \"name\": \"Customer\",\r\n  \"promptText\": \"Customer code\",\r\n  \"hasDefaultValue\": true\r\n}".Replace("\r\n", Environment.NewLine), fields[0].ToJson());
                 Assert.True(fields[1].EnableNullValue);
+                Assert.True(JsonConvert.DeserializeObject<CObdelixParameterField>(fields[0].ToJson()).HasDefaultValue);
 
                 var options = (cObdelixOptionsGeneral)printMain.OptionsGeneral;
                 options.GlobalConnectionInfos.UserID = "U1";
@@ -198,6 +200,14 @@ namespace evtarix.Tests
                 printMain.SendReportToDestination(html, printMain.GetObdelixFormatOptions_HTML());
                 Assert.Equal(folder + "\\sample\\index.html", html.HTMLFullFileName);
                 Assert.StartsWith("ExportFormatType: HTML40", File.ReadAllText(Path.Combine(folder, "sample", "index.html")));
+
+                // From page 2 to the last page.
+                IObdelixFormatOptions_HTML format = printMain.GetObdelixFormatOptions_HTML();
+                format.StartPageN = 2;
+                printMain.SendReportToDestination(html, format);
+                string text = File.ReadAllText(Path.Combine(folder, "sample", "index.html"));
+                Assert.DoesNotContain("Page 1", text);
+                Assert.Contains("Page 3", text);
             }
         }
 

@@ -141,9 +141,10 @@ namespace evtarix.CSPrint
             try
             {
                 // First throws if WMI returns nothing. The catch below turns that into a trace
-                // line.
-                ManagementObject os = (ManagementObject)new ManagementObjectSearcher("select * from Win32_OperatingSystem")
-                    .Get().Cast<ManagementObject>().First();
+                // line. The searcher, its results and the object are released when the try ends.
+                using var searcher = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
+                using ManagementObjectCollection results = searcher.Get();
+                using ManagementObject os = (ManagementObject)results.Cast<ManagementObject>().First();
                 if (showOsVersion)
                 {
                     oCommon.TraceObj.WriteRaw(MsgLevelEnum.eInfo, String.Format("OS Version : {0} / {1}", os["Caption"], os["Version"]));

@@ -201,6 +201,7 @@ namespace evtarix.CSPrint
           // Replaces the shared list; a missing, stale or unreadable file leaves it empty so that
           // the printer is queried.
           LoadPrinterPapersource(printerName, out PaperSources);
+          _Cached_sPrinterName = printerName;
 
           if (PaperSources.Count == 0)
           {
@@ -210,8 +211,6 @@ namespace evtarix.CSPrint
             {
               PaperSources.Add(ps.PaperSources[i]);
             }
-
-            _Cached_sPrinterName = printerName;
 
             SavePrinterPapersource(printerName, PaperSources);
 
@@ -247,6 +246,7 @@ namespace evtarix.CSPrint
         if (PaperSources.Count == 0)
         {
           LoadPrinterPapersource(printerName, out PaperSources);
+          _Cached_sPrinterName = printerName;
 
           if (PaperSources.Count == 0)
           {
@@ -256,8 +256,6 @@ namespace evtarix.CSPrint
             {
               PaperSources.Add(ps.PaperSources[i]);
             }
-
-            _Cached_sPrinterName = printerName;
 
             SavePrinterPapersource(printerName, PaperSources);
           }
@@ -496,12 +494,13 @@ namespace evtarix.CSPrint
     }
 
     /// <summary>
-    /// Empties only the in-memory list, without taking the lock; the temp file is kept and used on
-    /// the next lookup.
+    /// Empties only the in-memory list, under the lock; the temp file is kept and used on the next
+    /// lookup.
     /// </summary>
     public static void  ClearTrayList()
     {
-      PaperSources.Clear();
+      lock (lockObject)
+        PaperSources.Clear();
     }
   }
 

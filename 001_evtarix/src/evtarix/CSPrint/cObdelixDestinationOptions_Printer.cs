@@ -257,17 +257,21 @@ namespace evtarix.CSPrint
             // The settings and the report document manager are built on a thread-pool thread so
             // that a hanging printer driver cannot block the caller past the timeout. The lambda
             // captures both locals, so what it assigns through ref is what Print sees once the
-            // wait succeeds.
-            var b = new Action(() =>
+            // wait succeeds, and EndInvoke throws here what the thread threw.
+            var a = new Action(() =>
             {
                 SetPageAndPrinterSettings(ref printerSettings, ref pageSettings, oObdelixOpts);
                 SetMainReportDocument();
-            }).BeginInvoke(null, null);
+            });
+            var b = a.BeginInvoke(null, null);
 
             // WaitOne returns false after 120000 ms. The send then fails with an exception naming
             // the document, and the printer too when one was given.
             if (b.AsyncWaitHandle.WaitOne(timeout))
+            {
+                a.EndInvoke(b);
                 SetInfosText("PageAndPrinterSettings done - Document '" + ReportDocument.Name + "'");
+            }
             else
             {
                 SetInfosText(string.Format("Method PageAndPrinterSettings() timed out after {0} seconds.", timeout / 1000));
@@ -570,8 +574,8 @@ namespace evtarix.CSPrint
 
         private bool PrintFastMode(PrinterSettings printerSettings, PageSettings pageSettings, string documentName)
         {
-            // The direct path hands the whole job to the report engine. The per-page handlers and
-            // tray scanning are never used here, and the page range is only logged.
+            // The direct path hands the whole job, with its page range, to the report engine. The
+            // per-page handlers and tray scanning are never used here.
             var po = new PrintReportOptionsClass
                 {
                     PrinterName = printerSettings.PrinterName,
@@ -582,6 +586,7 @@ namespace evtarix.CSPrint
                     Collated = printerSettings.Collate,
                     NumberOfCopies = printerSettings.Copies
                 };
+            po.AddPrinterPageRange(printerSettings.FromPage, printerSettings.ToPage);
 
             _pageNumber = printerSettings.FromPage;
             _horizontalPageNumber = 1;

@@ -57,12 +57,12 @@ namespace evtarix.CSPrint
             // The page range must be applied first, because the check below reads the last page
             // number it set.
             oPagesRange.Prepare_CROptions(foptions);
-            // int.MaxValue means "up to the last page". In that case the export is cut back to the
-            // first page alone.
+            // int.MaxValue means "up to the last page". In that case the export runs to the
+            // report's last page.
             if (foptions.LastPageNumber == int.MaxValue)
             {
-                // Example: a range of 1 to int.MaxValue becomes page 1 only.
-                foptions.LastPageNumber = foptions.FirstPageNumber;
+                // Example: a range of 2 to int.MaxValue becomes pages 2 to the last page.
+                foptions.LastPageNumber = oCR_RepDoc.FormatEngine.GetLastPageNumber(new ReportPageRequestContext());
             }
 
             // The cast throws an InvalidCastException unless the current destination is an HTML

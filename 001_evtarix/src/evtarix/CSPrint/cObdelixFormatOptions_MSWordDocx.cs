@@ -151,7 +151,7 @@ namespace evtarix.CSPrint
             SetInfosStepByID(CATEGORY, eStep.Prepare);
             // Editable RTF options. This is the only difference from the MSWord class, which uses
             // the plain PDF/RTF/Word options.
-            PdfRtfWordFormatOptions foptions = ExportOptions.CreateEditableRTFExportFormatOptions();
+            EditableRTFExportFormatOptions foptions = ExportOptions.CreateEditableRTFExportFormatOptions();
             // Paper settings are applied to the document before the page range is written into the
             // options.
             oOrientation.Prepare_CROptions();

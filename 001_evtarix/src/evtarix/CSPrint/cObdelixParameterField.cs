@@ -12,12 +12,12 @@ namespace evtarix.CSPrint
     [JsonObject(IsReference = false)]
     public class CObdelixParameterField : IObdelixParameterField
     {
-        public CObdelixParameterField(string name, string promptText, bool enableNullValue, bool hasDefaultValues)
+        public CObdelixParameterField(string name, string promptText, bool enableNullValue, bool hasDefaultValue)
         {
             Name = name;
             PromptText = promptText;
             EnableNullValue = enableNullValue;
-            HasDefaultValue = hasDefaultValues;
+            HasDefaultValue = hasDefaultValue;
         }
 
         [JsonProperty]
