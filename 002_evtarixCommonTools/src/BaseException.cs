@@ -82,9 +82,8 @@ namespace evtarix.CommonTools
 		public void LogException(cObdelixLog aLog, Exception e)
 		{
 			aLog.AddError(oCommon.GetTextByEnum(CATEGORY,eError.ExceptionType,e.GetType().FullName));
-			// Matches on the short type name, so a subclass of BaseException is logged without its
-			// exception code.
-			if (e.GetType().Name == CATEGORY)
+			// A BaseException, or a subclass of it, is logged with its exception code.
+			if (e is BaseException)
 				aLog.AddError(oCommon.GetTextByEnum(CATEGORY, eError.ExceptionLornetroCode, ((BaseException)e).ObdelixExceptionID));
 			aLog.AddError(oCommon.GetTextByEnum(CATEGORY, eError.ExceptionMessage, GetFriendlyMessage(e.Message)));
 			aLog.AddError(oCommon.GetTextByEnum(CATEGORY, eError.ExceptionAllMessages));

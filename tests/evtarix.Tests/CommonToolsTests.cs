@@ -55,6 +55,11 @@ namespace evtarix.Tests
 
             // No DEU file: the ENG file answers.
             Assert.Equal("Message: m", Tools("DEU").TextObj.GetTextByEnum("BaseException", eError.ExceptionMessage, "m"));
+            // A DEU file without the id: the ENG file answers too.
+            string lan = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lan", "Tools_ENG.xml"), Path.Combine(lan, "Tools_ENG.xml"));
+            File.WriteAllText(Path.Combine(lan, "Tools_DEU.xml"), "<Messages />");
+            Assert.Equal("Message: m", new cObdelixText("Tools_", "DEU", lan).GetTextByEnum("BaseException", eError.ExceptionMessage, "m"));
             Assert.Throws<DirectoryNotFoundException>(() => new cObdelixText("Tools_", "ENG", "/no/such/folder"));
             Assert.Throws<Exception>(() => new cObdelixText("Missing_", "ENG", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lan")));
         }
