@@ -11,7 +11,7 @@ namespace evtarix.SharedToolsNet
         public static string GetPrintServerInstallPath()
         {
             string result = null;
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Lornetro\SRVIMP\0,1,5,0\GENERAL");
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Lornetro\SRVIMP\0,1,5,0\GENERAL"))
             if (key != null)
             {
                 result = (string)key.GetValue("Path");
@@ -26,7 +26,7 @@ namespace evtarix.SharedToolsNet
         public static string GetReportValue(string moduleName)
         {
             string result = null;
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Lornetro\SRVIMP\0,1,5,0\REPORT");
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Lornetro\SRVIMP\0,1,5,0\REPORT"))
             if (key != null)
             {
                 result = (string)key.GetValue(moduleName);

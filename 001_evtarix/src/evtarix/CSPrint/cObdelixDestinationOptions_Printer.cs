@@ -477,6 +477,7 @@ namespace evtarix.CSPrint
                 var fastmode = false;
                 var key = Registry.LocalMachine.OpenSubKey(cObdelixPrintMain.SrvImpReportRegistry);
                 var value = key?.GetValue("FastPrintMode")?.ToString();
+                key?.Dispose();
                 if (value == "1" || value == "ON")
                     fastmode = true;
 
