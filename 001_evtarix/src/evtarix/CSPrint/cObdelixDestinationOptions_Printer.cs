@@ -475,9 +475,9 @@ namespace evtarix.CSPrint
             if (!_fastPrintMode.HasValue)
             {
                 var fastmode = false;
-                var key = Registry.LocalMachine.OpenSubKey(cObdelixPrintMain.SrvImpReportRegistry);
-                var value = key?.GetValue("FastPrintMode")?.ToString();
-                key?.Dispose();
+                string value;
+                using (var key = Registry.LocalMachine.OpenSubKey(cObdelixPrintMain.SrvImpReportRegistry))
+                    value = key?.GetValue("FastPrintMode")?.ToString();
                 if (value == "1" || value == "ON")
                     fastmode = true;
 

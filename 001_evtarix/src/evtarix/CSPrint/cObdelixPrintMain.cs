@@ -72,7 +72,9 @@ namespace evtarix.CSPrint
             {
                 PrintMemoryInformation(true);
                 SetInfosMsgByID(eInfo.Environment, CEnvironment.GetCallingAssembly(), CEnvironment.GetExecutingVersion(), CEnvironment.GetApplicationName());
-                int releaseKey = Convert.ToInt32(Registry.LocalMachine.OpenSubKey(NET_FRAMEWORK_REGISTRY)?.GetValue("Release") ?? 0);
+                int releaseKey;
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(NET_FRAMEWORK_REGISTRY))
+                    releaseKey = Convert.ToInt32(key?.GetValue("Release") ?? 0);
                 SetInfosMsgByID(eInfo.FrameworkVersion, CheckFor45PlusVersion(releaseKey)?.ToString() ?? Environment.Version.ToString());
                 timerCounters = new Timer { Interval = COUNTERS_INTERVAL };
                 timerCounters.Tick += OnTimerEvent;
