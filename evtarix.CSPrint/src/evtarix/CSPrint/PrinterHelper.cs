@@ -31,8 +31,8 @@ namespace evtarix.CSPrint
       {
         // Reader and writer both use code page 1252, so tray names must survive that encoding to
         // round-trip through the file.
-        Encoding xutf8 = Encoding.GetEncoding(1252);
-        StreamReader rd = new StreamReader(File.OpenRead(datei), xutf8);
+        Encoding encoding = Encoding.GetEncoding(1252);
+        StreamReader rd = new StreamReader(File.OpenRead(datei), encoding);
         return rd;
       }
       catch (Exception ex)
@@ -44,13 +44,13 @@ namespace evtarix.CSPrint
 
     public static StreamWriter CreateFile(string datei)
     {
-      Encoding xutf8 = Encoding.GetEncoding(1252);
+      Encoding encoding = Encoding.GetEncoding(1252);
       try
       {
         FileStream f = new FileStream(datei, System.IO.FileMode.Create,
                        System.IO.FileAccess.Write, System.IO.FileShare.None);
 
-        StreamWriter s = new StreamWriter(f, xutf8);
+        StreamWriter s = new StreamWriter(f, encoding);
 
         return s;
       }

@@ -258,18 +258,18 @@ namespace evtarix.CSPrint
             // that a hanging printer driver cannot block the caller past the timeout. The lambda
             // captures both locals, so what it assigns through ref is what Print sees once the
             // wait succeeds, and EndInvoke throws here what the thread threw.
-            var a = new Action(() =>
+            var prepareSettings = new Action(() =>
             {
                 SetPageAndPrinterSettings(ref printerSettings, ref pageSettings, oObdelixOpts);
                 SetMainReportDocument();
             });
-            var b = a.BeginInvoke(null, null);
+            var prepareResult = prepareSettings.BeginInvoke(null, null);
 
             // WaitOne returns false after 120000 ms. The send then fails with an exception naming
             // the document, and the printer too when one was given.
-            if (b.AsyncWaitHandle.WaitOne(timeout))
+            if (prepareResult.AsyncWaitHandle.WaitOne(timeout))
             {
-                a.EndInvoke(b);
+                prepareSettings.EndInvoke(prepareResult);
                 SetInfosText("PageAndPrinterSettings done - Document '" + ReportDocument.Name + "'");
             }
             else
@@ -408,7 +408,7 @@ namespace evtarix.CSPrint
             return (paperSource.RawKind >= 0x100) ? (CrPaperSourceEnum)paperSource.RawKind : CrPaperSourceEnum.crPaperSourceFormSource;
         }
 
-        private CrPaperSizeEnum PaperSourceFromPageSettings(System.Drawing.Printing.PaperSize paperSize)
+        private CrPaperSizeEnum PaperSizeFromPageSettings(System.Drawing.Printing.PaperSize paperSize)
         {
             if (paperSize == null)
                 return CrPaperSizeEnum.crPaperSizeDefault;
@@ -582,7 +582,7 @@ namespace evtarix.CSPrint
                     PrinterName = printerSettings.PrinterName,
                     JobTitle = documentName,
                     PaperSource = PaperSourceFromPageSettings(pageSettings.PaperSource),
-                    PaperSize = PaperSourceFromPageSettings(pageSettings.PaperSize),
+                    PaperSize = PaperSizeFromPageSettings(pageSettings.PaperSize),
                     PrinterDuplex = DuplexFromPageSettings(printerSettings.Duplex),
                     Collated = printerSettings.Collate,
                     NumberOfCopies = printerSettings.Copies
