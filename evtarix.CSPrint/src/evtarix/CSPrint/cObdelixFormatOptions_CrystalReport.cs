@@ -17,11 +17,11 @@ namespace evtarix.CSPrint
         /// Every paper and margin property below reads and writes this helper, so its state is the
         /// single source for these values.
         /// </summary>
-        private readonly cObdelixMgt_Paper oOrientation;
+        private readonly cObdelixMgt_Paper oPaper;
 
         internal cObdelixFormatOptions_CrystalReport(cObdelixPrintMain aPrintMain) : base(aPrintMain)
         {
-            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPaper = new cObdelixMgt_Paper(aPrintMain);
         }
 
         private enum eStep
@@ -33,11 +33,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PaperOrientation;
+                return oPaper.PaperOrientation;
             }
             set
             {
-                oOrientation.PaperOrientation = value;
+                oPaper.PaperOrientation = value;
             }
         }
 
@@ -45,11 +45,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.CRPaperSize;
+                return oPaper.CRPaperSize;
             }
             set
             {
-                oOrientation.CRPaperSize = value;
+                oPaper.CRPaperSize = value;
             }
         }
 
@@ -57,11 +57,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentHeight;
+                return oPaper.PageContentHeight;
             }
             set
             {
-                oOrientation.PageContentHeight = value;
+                oPaper.PageContentHeight = value;
             }
         }
 
@@ -69,11 +69,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentWidth;
+                return oPaper.PageContentWidth;
             }
             set
             {
-                oOrientation.PageContentWidth = value;
+                oPaper.PageContentWidth = value;
             }
         }
 
@@ -81,11 +81,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginRight;
+                return oPaper.PageMarginRight;
             }
             set
             {
-                oOrientation.PageMarginRight = value;
+                oPaper.PageMarginRight = value;
             }
         }
 
@@ -93,11 +93,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginLeft;
+                return oPaper.PageMarginLeft;
             }
             set
             {
-                oOrientation.PageMarginLeft = value;
+                oPaper.PageMarginLeft = value;
             }
         }
 
@@ -105,11 +105,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginTop;
+                return oPaper.PageMarginTop;
             }
             set
             {
-                oOrientation.PageMarginTop = value;
+                oPaper.PageMarginTop = value;
             }
         }
 
@@ -117,11 +117,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginBottom;
+                return oPaper.PageMarginBottom;
             }
             set
             {
-                oOrientation.PageMarginBottom = value;
+                oPaper.PageMarginBottom = value;
             }
         }
 
@@ -132,7 +132,7 @@ namespace evtarix.CSPrint
             // object left on the shared document from an earlier export stays in place.
             oCR_RepDoc.ExportOptions.ExportFormatType = ExportFormatType.CrystalReport;
             // Paper settings are applied after the format type is chosen.
-            oOrientation.Prepare_CROptions();
+            oPaper.Prepare_CROptions();
         }
     }
 }

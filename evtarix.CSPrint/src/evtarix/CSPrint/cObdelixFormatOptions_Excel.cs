@@ -16,7 +16,7 @@ namespace evtarix.CSPrint
         /// Holds orientation, size, content area and margins. The properties of this class only
         /// forward to it.
         /// </summary>
-        private readonly cObdelixMgt_Paper oOrientation;
+        private readonly cObdelixMgt_Paper oPaper;
         /// <summary>
         /// Holds the first and last page to export. It is applied to the format options object, not
         /// to the document.
@@ -25,7 +25,7 @@ namespace evtarix.CSPrint
 
         internal cObdelixFormatOptions_Excel(cObdelixPrintMain aPrintMain) : base(aPrintMain)
         {
-            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPaper = new cObdelixMgt_Paper(aPrintMain);
             oPagesRange = new cObdelixMgt_PagesRange(aPrintMain);
         }
 
@@ -38,11 +38,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PaperOrientation;
+                return oPaper.PaperOrientation;
             }
             set
             {
-                oOrientation.PaperOrientation = value;
+                oPaper.PaperOrientation = value;
             }
         }
 
@@ -50,11 +50,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.CRPaperSize;
+                return oPaper.CRPaperSize;
             }
             set
             {
-                oOrientation.CRPaperSize = value;
+                oPaper.CRPaperSize = value;
             }
         }
 
@@ -62,11 +62,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentHeight;
+                return oPaper.PageContentHeight;
             }
             set
             {
-                oOrientation.PageContentHeight = value;
+                oPaper.PageContentHeight = value;
             }
         }
 
@@ -74,11 +74,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentWidth;
+                return oPaper.PageContentWidth;
             }
             set
             {
-                oOrientation.PageContentWidth = value;
+                oPaper.PageContentWidth = value;
             }
         }
 
@@ -110,11 +110,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginRight;
+                return oPaper.PageMarginRight;
             }
             set
             {
-                oOrientation.PageMarginRight = value;
+                oPaper.PageMarginRight = value;
             }
         }
 
@@ -122,11 +122,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginLeft;
+                return oPaper.PageMarginLeft;
             }
             set
             {
-                oOrientation.PageMarginLeft = value;
+                oPaper.PageMarginLeft = value;
             }
         }
 
@@ -134,11 +134,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginTop;
+                return oPaper.PageMarginTop;
             }
             set
             {
-                oOrientation.PageMarginTop = value;
+                oPaper.PageMarginTop = value;
             }
         }
 
@@ -146,11 +146,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginBottom;
+                return oPaper.PageMarginBottom;
             }
             set
             {
-                oOrientation.PageMarginBottom = value;
+                oPaper.PageMarginBottom = value;
             }
         }
 
@@ -160,7 +160,7 @@ namespace evtarix.CSPrint
             // A fresh options object is created on each call, so settings from an earlier export
             // do not carry over.
             ExcelFormatOptions foptions = ExportOptions.CreateExcelFormatOptions();
-            oOrientation.Prepare_CROptions();
+            oPaper.Prepare_CROptions();
             // The page range must be written into this options object before it is attached to the
             // document.
             oPagesRange.Prepare_CROptions(foptions);

@@ -15,7 +15,7 @@ namespace evtarix.CSPrint
         /// Values set through the paper properties are stored here. Prepare_CROptions below never
         /// applies them, so they do not reach the export.
         /// </summary>
-        private cObdelixMgt_Paper oOrientation;
+        private cObdelixMgt_Paper oPaper;
         /// <summary>
         /// Values set through the page properties are stored here. Prepare_CROptions below never
         /// passes them to the options object, so the whole report is exported.
@@ -24,7 +24,7 @@ namespace evtarix.CSPrint
 
         internal cObdelixFormatOptions_ExcelWorkbookDataOnly(cObdelixPrintMain aPrintMain) : base(aPrintMain)
         {
-            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPaper = new cObdelixMgt_Paper(aPrintMain);
             oPagesRange = new cObdelixMgt_PagesRange(aPrintMain);
         }
 
@@ -37,11 +37,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PaperOrientation;
+                return oPaper.PaperOrientation;
             }
             set
             {
-                oOrientation.PaperOrientation = value;
+                oPaper.PaperOrientation = value;
             }
         }
 
@@ -49,11 +49,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.CRPaperSize;
+                return oPaper.CRPaperSize;
             }
             set
             {
-                oOrientation.CRPaperSize = value;
+                oPaper.CRPaperSize = value;
             }
         }
 
@@ -61,11 +61,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentHeight;
+                return oPaper.PageContentHeight;
             }
             set
             {
-                oOrientation.PageContentHeight = value;
+                oPaper.PageContentHeight = value;
             }
         }
 
@@ -73,11 +73,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentWidth;
+                return oPaper.PageContentWidth;
             }
             set
             {
-                oOrientation.PageContentWidth = value;
+                oPaper.PageContentWidth = value;
             }
         }
 
@@ -109,11 +109,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginRight;
+                return oPaper.PageMarginRight;
             }
             set
             {
-                oOrientation.PageMarginRight = value;
+                oPaper.PageMarginRight = value;
             }
         }
 
@@ -121,11 +121,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginLeft;
+                return oPaper.PageMarginLeft;
             }
             set
             {
-                oOrientation.PageMarginLeft = value;
+                oPaper.PageMarginLeft = value;
             }
         }
 
@@ -133,11 +133,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginTop;
+                return oPaper.PageMarginTop;
             }
             set
             {
-                oOrientation.PageMarginTop = value;
+                oPaper.PageMarginTop = value;
             }
         }
 
@@ -145,11 +145,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginBottom;
+                return oPaper.PageMarginBottom;
             }
             set
             {
-                oOrientation.PageMarginBottom = value;
+                oPaper.PageMarginBottom = value;
             }
         }
 

@@ -11,12 +11,12 @@ namespace evtarix.CSPrint
     public class cObdelixFormatOptions_MSWord : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_MSWord, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper
     {
         private const string CATEGORY = "cObdelixFormatOptions_MSWord";
-        private cObdelixMgt_Paper oOrientation;
+        private cObdelixMgt_Paper oPaper;
         private cObdelixMgt_PagesRange oPagesRange;
 
         internal cObdelixFormatOptions_MSWord(cObdelixPrintMain aPrintMain) : base(aPrintMain)
         {
-            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPaper = new cObdelixMgt_Paper(aPrintMain);
             oPagesRange = new cObdelixMgt_PagesRange(aPrintMain);
         }
 
@@ -29,11 +29,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PaperOrientation;
+                return oPaper.PaperOrientation;
             }
             set
             {
-                oOrientation.PaperOrientation = value;
+                oPaper.PaperOrientation = value;
             }
         }
 
@@ -41,11 +41,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.CRPaperSize;
+                return oPaper.CRPaperSize;
             }
             set
             {
-                oOrientation.CRPaperSize = value;
+                oPaper.CRPaperSize = value;
             }
         }
 
@@ -53,11 +53,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentHeight;
+                return oPaper.PageContentHeight;
             }
             set
             {
-                oOrientation.PageContentHeight = value;
+                oPaper.PageContentHeight = value;
             }
         }
 
@@ -65,11 +65,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentWidth;
+                return oPaper.PageContentWidth;
             }
             set
             {
-                oOrientation.PageContentWidth = value;
+                oPaper.PageContentWidth = value;
             }
         }
 
@@ -101,11 +101,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginRight;
+                return oPaper.PageMarginRight;
             }
             set
             {
-                oOrientation.PageMarginRight = value;
+                oPaper.PageMarginRight = value;
             }
         }
 
@@ -113,11 +113,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginLeft;
+                return oPaper.PageMarginLeft;
             }
             set
             {
-                oOrientation.PageMarginLeft = value;
+                oPaper.PageMarginLeft = value;
             }
         }
 
@@ -125,11 +125,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginTop;
+                return oPaper.PageMarginTop;
             }
             set
             {
-                oOrientation.PageMarginTop = value;
+                oPaper.PageMarginTop = value;
             }
         }
 
@@ -137,11 +137,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginBottom;
+                return oPaper.PageMarginBottom;
             }
             set
             {
-                oOrientation.PageMarginBottom = value;
+                oPaper.PageMarginBottom = value;
             }
         }
 
@@ -153,7 +153,7 @@ namespace evtarix.CSPrint
             PdfRtfWordFormatOptions foptions = ExportOptions.CreatePdfRtfWordFormatOptions();
             // Paper settings are applied to the document before the page range is written into the
             // options.
-            oOrientation.Prepare_CROptions();
+            oPaper.Prepare_CROptions();
             // The page range goes into the options object, so it must be set before the object is
             // attached below.
             oPagesRange.Prepare_CROptions(foptions);

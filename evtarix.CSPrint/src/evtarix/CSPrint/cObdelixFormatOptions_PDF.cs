@@ -12,12 +12,12 @@ namespace evtarix.CSPrint
     public class cObdelixFormatOptions_PDF : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_PDF, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper
     {
         private const string CATEGORY = "cObdelixFormatOptions_PDF";
-        private cObdelixMgt_Paper oOrientation;
+        private cObdelixMgt_Paper oPaper;
         private cObdelixMgt_PagesRange oPagesRange;
 
         internal cObdelixFormatOptions_PDF(cObdelixPrintMain aPrintMain) : base(aPrintMain)
         {
-            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPaper = new cObdelixMgt_Paper(aPrintMain);
             oPagesRange = new cObdelixMgt_PagesRange(aPrintMain);
         }
 
@@ -30,11 +30,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PaperOrientation;
+                return oPaper.PaperOrientation;
             }
             set
             {
-                oOrientation.PaperOrientation = value;
+                oPaper.PaperOrientation = value;
             }
         }
 
@@ -42,11 +42,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.CRPaperSize;
+                return oPaper.CRPaperSize;
             }
             set
             {
-                oOrientation.CRPaperSize = value;
+                oPaper.CRPaperSize = value;
             }
         }
 
@@ -54,11 +54,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentHeight;
+                return oPaper.PageContentHeight;
             }
             set
             {
-                oOrientation.PageContentHeight = value;
+                oPaper.PageContentHeight = value;
             }
         }
 
@@ -66,11 +66,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentWidth;
+                return oPaper.PageContentWidth;
             }
             set
             {
-                oOrientation.PageContentWidth = value;
+                oPaper.PageContentWidth = value;
             }
         }
 
@@ -102,11 +102,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginRight;
+                return oPaper.PageMarginRight;
             }
             set
             {
-                oOrientation.PageMarginRight = value;
+                oPaper.PageMarginRight = value;
             }
         }
 
@@ -114,11 +114,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginLeft;
+                return oPaper.PageMarginLeft;
             }
             set
             {
-                oOrientation.PageMarginLeft = value;
+                oPaper.PageMarginLeft = value;
             }
         }
 
@@ -126,11 +126,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginTop;
+                return oPaper.PageMarginTop;
             }
             set
             {
-                oOrientation.PageMarginTop = value;
+                oPaper.PageMarginTop = value;
             }
         }
 
@@ -138,11 +138,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginBottom;
+                return oPaper.PageMarginBottom;
             }
             set
             {
-                oOrientation.PageMarginBottom = value;
+                oPaper.PageMarginBottom = value;
             }
         }
 
@@ -154,7 +154,7 @@ namespace evtarix.CSPrint
             PdfRtfWordFormatOptions foptions = ExportOptions.CreatePdfRtfWordFormatOptions();
             // Paper settings are applied to the document before the page range is written into the
             // options.
-            oOrientation.Prepare_CROptions();
+            oPaper.Prepare_CROptions();
             // The page range goes into the options object, so it must be set before the object is
             // attached below.
             oPagesRange.Prepare_CROptions(foptions);

@@ -12,7 +12,7 @@ namespace evtarix.CSPrint
     public class cObdelixFormatOptions_Print : cObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixFormatOptions_Print, evtarix.CommonTools.IObdelixFormatOptionsBase, evtarix.CommonTools.IObdelixMgt_PagesRange, evtarix.CommonTools.IObdelixMgt_Paper, evtarix.CommonTools.IObdelixMgt_Source
     {
         private const string CATEGORY = "cObdelixFormatOptions_Print";
-        private cObdelixMgt_Paper oOrientation;
+        private cObdelixMgt_Paper oPaper;
         /// <summary>
         /// The paper tray setting is kept apart from the paper size and orientation helper.
         /// </summary>
@@ -28,7 +28,7 @@ namespace evtarix.CSPrint
             // or collation.
             NumberOfCopy = 1;
             Collated = true;
-            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPaper = new cObdelixMgt_Paper(aPrintMain);
             oPagesRange = new cObdelixMgt_PagesRange(aPrintMain);
             oSource = new cObdelixMgt_Source(aPrintMain);
         }
@@ -46,11 +46,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PaperOrientation;
+                return oPaper.PaperOrientation;
             }
             set
             {
-                oOrientation.PaperOrientation = value;
+                oPaper.PaperOrientation = value;
             }
         }
 
@@ -70,11 +70,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.CRPaperSize;
+                return oPaper.CRPaperSize;
             }
             set
             {
-                oOrientation.CRPaperSize = value;
+                oPaper.CRPaperSize = value;
             }
         }
 
@@ -82,11 +82,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentHeight;
+                return oPaper.PageContentHeight;
             }
             set
             {
-                oOrientation.PageContentHeight = value;
+                oPaper.PageContentHeight = value;
             }
         }
 
@@ -94,11 +94,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageContentWidth;
+                return oPaper.PageContentWidth;
             }
             set
             {
-                oOrientation.PageContentWidth = value;
+                oPaper.PageContentWidth = value;
             }
         }
 
@@ -130,11 +130,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginRight;
+                return oPaper.PageMarginRight;
             }
             set
             {
-                oOrientation.PageMarginRight = value;
+                oPaper.PageMarginRight = value;
             }
         }
 
@@ -142,11 +142,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginLeft;
+                return oPaper.PageMarginLeft;
             }
             set
             {
-                oOrientation.PageMarginLeft = value;
+                oPaper.PageMarginLeft = value;
             }
         }
 
@@ -154,11 +154,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginTop;
+                return oPaper.PageMarginTop;
             }
             set
             {
-                oOrientation.PageMarginTop = value;
+                oPaper.PageMarginTop = value;
             }
         }
 
@@ -166,11 +166,11 @@ namespace evtarix.CSPrint
         {
             get
             {
-                return oOrientation.PageMarginBottom;
+                return oPaper.PageMarginBottom;
             }
             set
             {
-                oOrientation.PageMarginBottom = value;
+                oPaper.PageMarginBottom = value;
             }
         }
 
@@ -180,7 +180,7 @@ namespace evtarix.CSPrint
             // The document's print options are read but not changed here.
             PrintOptions foptions = oCR_RepDoc.PrintOptions;
             // Paper size and orientation are applied before the paper source.
-            oOrientation.Prepare_CROptions();
+            oPaper.Prepare_CROptions();
             oSource.Prepare_CROptions();
         }
     }

@@ -11,39 +11,39 @@ namespace evtarix.CSPrint
     public class cObdelixFormatOptions_RTF : cObdelixFormatOptionsBase, IObdelixFormatOptions_RTF
     {
         const string CATEGORY = "cObdelixFormatOptions_RTF";
-        private cObdelixMgt_Paper oOrientation;
+        private cObdelixMgt_Paper oPaper;
         private cObdelixMgt_PagesRange oPagesRange;
 
         private enum eStep { Prepare };
 
         internal cObdelixFormatOptions_RTF(cObdelixPrintMain aPrintMain) : base(aPrintMain)
         {
-            oOrientation = new cObdelixMgt_Paper(aPrintMain);
+            oPaper = new cObdelixMgt_Paper(aPrintMain);
             oPagesRange = new cObdelixMgt_PagesRange(aPrintMain);
         }
 
         public PaperOrientationEnum PaperOrientation
         {
-            get { return oOrientation.PaperOrientation; }
-            set { oOrientation.PaperOrientation = value; }
+            get { return oPaper.PaperOrientation; }
+            set { oPaper.PaperOrientation = value; }
         }
 
         public int CRPaperSize
         {
-            get { return oOrientation.CRPaperSize; }
-            set { oOrientation.CRPaperSize = value; }
+            get { return oPaper.CRPaperSize; }
+            set { oPaper.CRPaperSize = value; }
         }
 
         public int PageContentHeight
         {
-            get { return oOrientation.PageContentHeight; }
-            set { oOrientation.PageContentHeight = value; }
+            get { return oPaper.PageContentHeight; }
+            set { oPaper.PageContentHeight = value; }
         }
 
         public int PageContentWidth
         {
-            get { return oOrientation.PageContentWidth; }
-            set { oOrientation.PageContentWidth = value; }
+            get { return oPaper.PageContentWidth; }
+            set { oPaper.PageContentWidth = value; }
         }
 
         public int StartPageN
@@ -60,26 +60,26 @@ namespace evtarix.CSPrint
 
         public int PageMarginRight
         {
-            get { return oOrientation.PageMarginRight; }
-            set { oOrientation.PageMarginRight = value; }
+            get { return oPaper.PageMarginRight; }
+            set { oPaper.PageMarginRight = value; }
         }
 
         public int PageMarginLeft
         {
-            get { return oOrientation.PageMarginLeft; }
-            set { oOrientation.PageMarginLeft = value; }
+            get { return oPaper.PageMarginLeft; }
+            set { oPaper.PageMarginLeft = value; }
         }
 
         public int PageMarginTop
         {
-            get { return oOrientation.PageMarginTop; }
-            set { oOrientation.PageMarginTop = value; }
+            get { return oPaper.PageMarginTop; }
+            set { oPaper.PageMarginTop = value; }
         }
 
         public int PageMarginBottom
         {
-            get { return oOrientation.PageMarginBottom; }
-            set { oOrientation.PageMarginBottom = value; }
+            get { return oPaper.PageMarginBottom; }
+            set { oPaper.PageMarginBottom = value; }
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace evtarix.CSPrint
             PdfRtfWordFormatOptions rtfFmtOpt = ExportOptions.CreatePdfRtfWordFormatOptions();
 
             // Paper settings go to the report's print options, not to the RTF format options.
-            oOrientation.Prepare_CROptions();
+            oPaper.Prepare_CROptions();
             // The page range is set by reflection on the format options, so they must expose
             // UsePageRange, FirstPageNumber and LastPageNumber.
             oPagesRange.Prepare_CROptions(rtfFmtOpt);
