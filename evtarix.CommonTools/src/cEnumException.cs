@@ -126,7 +126,7 @@ namespace evtarix.CommonTools
 		private void LoadExceptionMsgsToMsgListForCOMException(System.Runtime.InteropServices.COMException aException)
 		{
 			AddToMsgList(pCommon.TextObj.GetTextByEnum(CATEGORY, eError.ExceptionMessage, aException.Message));
-			Int64 vHresultINt = ((COMException)aException).ErrorCode;
+			Int64 vHresultINt = aException.ErrorCode;
 			uint VMyBase = 0x80040200;
 			// Masking keeps the low 32 bits as unsigned; an HRESULT of 0x80040205 gives code 5,
 			// and anything below the base gives 0.

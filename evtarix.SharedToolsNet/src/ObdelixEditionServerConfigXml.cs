@@ -136,13 +136,13 @@ namespace evtarix.SharedToolsNet
             public string GetPrefixTitle(String profileId, String defaultValue)
             {
                 var profileGeneral = Config.FindLast(p => p.Id == profileId).General;
-                Object result = profileGeneral.PrefixTitle;
-                if (string.IsNullOrEmpty((String)result))
+                string result = profileGeneral.PrefixTitle;
+                if (string.IsNullOrEmpty(result))
                 {
                     var defaultGeneral = Config.FindLast(p => p.Id == "DEFAULT").General;
                     result = defaultGeneral.PrefixTitle ?? defaultValue;
                 }
-                return (String)result;
+                return result;
             }
 
             /// <summary>
@@ -152,13 +152,13 @@ namespace evtarix.SharedToolsNet
             public string GetPrefixName(String profileId, String defaultValue)
             {
                 var profileGeneral = Config.FindLast(p => p.Id == profileId).General;
-                Object result = profileGeneral.PrefixName;
-                if (string.IsNullOrEmpty((String)result))
+                string result = profileGeneral.PrefixName;
+                if (string.IsNullOrEmpty(result))
                 {
                     var defaultGeneral = Config.FindLast(p => p.Id == "DEFAULT").General;
                     result = defaultGeneral.PrefixName ?? defaultValue;
                 }
-                return (String)result;
+                return result;
             }
 
             /// <summary>
@@ -168,13 +168,13 @@ namespace evtarix.SharedToolsNet
             public String GetDescription(String profileId)
             {
                 var profileGeneral = Config.FindLast(p => p.Id == profileId).General;
-                Object result = profileGeneral.Description;
-                if (string.IsNullOrEmpty((String)result))
+                string result = profileGeneral.Description;
+                if (string.IsNullOrEmpty(result))
                 {
                     var defaultGeneral = Config.FindLast(p => p.Id == "DEFAULT").General;
                     result = defaultGeneral.Description ?? string.Empty;
                 }
-                return (String)result;
+                return result;
             }
         }
 

@@ -144,7 +144,7 @@ namespace evtarix.CSPrint
                 // line. The searcher, its results and the object are released when the try ends.
                 using var searcher = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
                 using ManagementObjectCollection results = searcher.Get();
-                using ManagementObject os = (ManagementObject)results.Cast<ManagementObject>().First();
+                using ManagementObject os = results.Cast<ManagementObject>().First();
                 if (showOsVersion)
                 {
                     oCommon.TraceObj.WriteRaw(MsgLevelEnum.eInfo, String.Format("OS Version : {0} / {1}", os["Caption"], os["Version"]));

@@ -96,16 +96,16 @@ namespace evtarix.CSPrint
             }
         }
         public int CRPageLeftMargin
-        { get { return (int)pPageMargins.leftMargin; } set { if (value > 0) { pPageMargins.leftMargin = value; } } }
+        { get { return pPageMargins.leftMargin; } set { if (value > 0) { pPageMargins.leftMargin = value; } } }
 
         public int CRPageRightMargin
-        { get { return (int)pPageMargins.rightMargin; } set { if (value > 0) { pPageMargins.rightMargin = value; } } }
+        { get { return pPageMargins.rightMargin; } set { if (value > 0) { pPageMargins.rightMargin = value; } } }
 
         public int CRPageTopMargin
-        { get { return (int)pPageMargins.topMargin; } set { if (value > 0) { pPageMargins.topMargin = value; } } }
+        { get { return pPageMargins.topMargin; } set { if (value > 0) { pPageMargins.topMargin = value; } } }
 
         public int CRPageBottomMargin
-        { get { return (int)pPageMargins.bottomMargin; } set { if (value > 0) { pPageMargins.bottomMargin = value; } } }
+        { get { return pPageMargins.bottomMargin; } set { if (value > 0) { pPageMargins.bottomMargin = value; } } }
 
         public int CRPrinterDuplex
         {

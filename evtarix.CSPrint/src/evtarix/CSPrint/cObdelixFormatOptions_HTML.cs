@@ -67,8 +67,8 @@ namespace evtarix.CSPrint
 
             // The cast throws an InvalidCastException unless the current destination is an HTML
             // file destination. This format therefore only works with that destination.
-            foptions.HTMLFileName = ((cObdelixDestinationOptions_FileHTML)(object)oParentPrintMain.oDestOptions).HTMLFileName;
-            foptions.HTMLBaseFolderName = ((cObdelixDestinationOptions_FileHTML)(object)oParentPrintMain.oDestOptions).DiskBaseFolder;
+            foptions.HTMLFileName = ((cObdelixDestinationOptions_FileHTML)oParentPrintMain.oDestOptions).HTMLFileName;
+            foptions.HTMLBaseFolderName = ((cObdelixDestinationOptions_FileHTML)oParentPrintMain.oDestOptions).DiskBaseFolder;
             // No page navigator is added and pages are not split into separate files, so the
             // output is a single HTML document.
             foptions.HTMLHasPageNavigator = false;
