@@ -32,8 +32,7 @@ namespace evtarix.CSPrint
         // Reader and writer both use code page 1252, so tray names must survive that encoding to
         // round-trip through the file.
         Encoding encoding = Encoding.GetEncoding(1252);
-        StreamReader rd = new StreamReader(File.OpenRead(datei), encoding);
-        return rd;
+        return new StreamReader(File.OpenRead(datei), encoding);
       }
       catch (Exception ex)
       {
@@ -50,9 +49,7 @@ namespace evtarix.CSPrint
         FileStream f = new FileStream(datei, System.IO.FileMode.Create,
                        System.IO.FileAccess.Write, System.IO.FileShare.None);
 
-        StreamWriter s = new StreamWriter(f, encoding);
-
-        return s;
+        return new StreamWriter(f, encoding);
       }
       catch (Exception)
       {
@@ -66,7 +63,6 @@ namespace evtarix.CSPrint
       // to a single flat temp file.
       string fileName = sPrinterName + ".info";
       fileName = fileName.Replace("\"", "_");
-      fileName = fileName.Replace("\"", "_");
       fileName = fileName.Replace("*", "_");
       fileName = fileName.Replace("/", "_");
       fileName = fileName.Replace("<", "_");
@@ -79,14 +75,10 @@ namespace evtarix.CSPrint
       fileName = fileName.Replace("\\\\", "\\");
       fileName = fileName.Replace("\\\\", "\\");
       fileName = fileName.Replace("\\", "_");
-      fileName = fileName.Replace("\\", "_");
-      fileName = fileName.Replace("\\", "_");
 
       string tempFolder = Path.GetTempPath();
 
-      string fileInfo = Path.Combine(tempFolder, fileName);
-
-      return fileInfo;
+      return Path.Combine(tempFolder, fileName);
     }
 
     public static bool LoadPrinterPapersource(string printerName, out List<PaperSource> listPaperSource)

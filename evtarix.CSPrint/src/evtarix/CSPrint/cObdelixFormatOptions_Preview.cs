@@ -126,9 +126,6 @@ namespace evtarix.CSPrint
         internal override void Prepare_CROptions()
         {
             SetInfosStepByID(CATEGORY, eStep.Prepare);
-            // The document's print options are read but not changed here. Paper settings go
-            // through the helper on the next line.
-            PrintOptions foptions = oCR_RepDoc.PrintOptions;
             // Paper layout is applied before the report is shown.
             oPaper.Prepare_CROptions();
         }

@@ -177,8 +177,6 @@ namespace evtarix.CSPrint
         internal override void Prepare_CROptions()
         {
             SetInfosStepByID(CATEGORY, eStep.Prepare);
-            // The document's print options are read but not changed here.
-            PrintOptions foptions = oCR_RepDoc.PrintOptions;
             // Paper size and orientation are applied before the paper source.
             oPaper.Prepare_CROptions();
             oSource.Prepare_CROptions();
