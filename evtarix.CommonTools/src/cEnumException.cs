@@ -127,12 +127,12 @@ namespace evtarix.CommonTools
 		{
 			AddToMsgList(pCommon.TextObj.GetTextByEnum(CATEGORY, eError.ExceptionMessage, aException.Message));
 			Int64 vHresultINt = aException.ErrorCode;
-			uint VMyBase = 0x80040200;
+			uint VWCodeBase = 0x80040200;
 			// Masking keeps the low 32 bits as unsigned; an HRESULT of 0x80040205 gives code 5,
 			// and anything below the base gives 0.
 			uint vHResultUint = (uint)(vHresultINt & 0xFFFFFFFF);
 			int vWcode = 0;
-			if (vHResultUint >= VMyBase) {vWcode = (int)(vHResultUint - VMyBase);}	
+			if (vHResultUint >= VWCodeBase) {vWcode = (int)(vHResultUint - VWCodeBase);}	
 			AddToMsgList(pCommon.TextObj.GetTextByEnum(CATEGORY, eError.ExceptionComHResult, vHResultUint));
 			AddToMsgList(pCommon.TextObj.GetTextByEnum(CATEGORY, eError.ExceptionComWCode, vWcode));
 		

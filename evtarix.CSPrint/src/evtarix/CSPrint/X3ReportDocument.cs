@@ -8,10 +8,10 @@ namespace evtarix.CSPrint {
     // Marker that starts CR options: __x3opt
     const string MARKER = "__x3opt";
 
-    cObdelixPrintMain cObdelixPrintMain;
+    cObdelixPrintMain printMain;
 
-    public X3ReportDocument(cObdelixPrintMain cObdelixPrintMain) {
-      this.cObdelixPrintMain = cObdelixPrintMain;
+    public X3ReportDocument(cObdelixPrintMain printMain) {
+      this.printMain = printMain;
     }
 
     // Scan given page object for CR options.
@@ -87,7 +87,7 @@ namespace evtarix.CSPrint {
     }
 
     void _trace(string msg) {
-      this.cObdelixPrintMain.SetInfosMsg(msg);
+      this.printMain.SetInfosMsg(msg);
     }
   }
 

@@ -77,7 +77,7 @@ namespace evtarix.CSPrint
         }
         #endregion
 
-        #region IprintOptions cryspel ..............
+        #region IObdelixDestinationOptions_Printer .........
         public int CRPaperSource
         {
             get { return (int)pPaperSource; }
